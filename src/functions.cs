@@ -45,15 +45,15 @@ namespace MibeVik
         public static string GetCurrentTimeStamp()
         {
             System.DateTime dtActive = System.DateTime.Now;
-            // Fields are joined with no zero padding, so a value's length varies and two different
-            // moments can give the same text; for example 1/11 and 11/1 both yield "111".
+            // Each field after the year is padded to two digits (yyyyMMddHHmmss), so different
+            // moments give different text of one length.
             return (
                 dtActive.Year.ToString() + 
-                dtActive.Month.ToString() +
-                dtActive.Day.ToString() +
-                dtActive.Hour.ToString() +
-                dtActive.Minute.ToString() +
-                dtActive.Second.ToString()
+                dtActive.Month.ToString("00") +
+                dtActive.Day.ToString("00") +
+                dtActive.Hour.ToString("00") +
+                dtActive.Minute.ToString("00") +
+                dtActive.Second.ToString("00")
                 );
         }
         //---------------------------------------------------------------------
