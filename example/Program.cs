@@ -28,7 +28,9 @@ static class Program
         Console.WriteLine("DataTableSaveXmlEncrypted " + saved + ": " + functions.DataTableSaveXmlEncrypted(saved, settings));
         Console.WriteLine("FileCopy to " + folder + "settings.xml: " + functions.FileCopy(saved, folder + "settings.xml"));
 
-        DataRow row = functions.DataTableLoadXmlEncrypted(folder + "settings.xml").Rows[0];
+        DataTable loaded = functions.DataTableLoadXmlEncrypted(folder + "settings.xml");
+        Console.WriteLine("DataTableLoadXmlEncrypted " + folder + "settings.xml: " + loaded.Rows.Count + " row(s)");
+        DataRow row = loaded.Rows[0];
         Console.WriteLine("GetConnectionString of the loaded row: " + functions.GetConnectionString(
             row["User"].ToString(), row["Password"].ToString(), row["Server"].ToString(), row["Database"].ToString()));
 
