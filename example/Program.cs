@@ -25,11 +25,12 @@ static class Program
         settings.Rows.Add(args[0], args[1], args[2], args[3]);
         string folder = functions.EnsureBackSlash(args[4]);
         string saved = folder + "settings" + functions.GetCurrentTimeStamp() + ".xml";
+        string copy = folder + "settings.xml";
         Console.WriteLine("DataTableSaveXmlEncrypted " + saved + ": " + functions.DataTableSaveXmlEncrypted(saved, settings));
-        Console.WriteLine("FileCopy to " + folder + "settings.xml: " + functions.FileCopy(saved, folder + "settings.xml"));
+        Console.WriteLine("FileCopy to " + copy + ": " + functions.FileCopy(saved, copy));
 
-        DataTable loaded = functions.DataTableLoadXmlEncrypted(folder + "settings.xml");
-        Console.WriteLine("DataTableLoadXmlEncrypted " + folder + "settings.xml: " + loaded.Rows.Count + " row(s)");
+        DataTable loaded = functions.DataTableLoadXmlEncrypted(copy);
+        Console.WriteLine("DataTableLoadXmlEncrypted " + copy + ": " + loaded.Rows.Count + " row(s)");
         DataRow row = loaded.Rows[0];
         Console.WriteLine("GetConnectionString of the loaded row: " + functions.GetConnectionString(
             row["User"].ToString(), row["Password"].ToString(), row["Server"].ToString(), row["Database"].ToString()));
