@@ -63,7 +63,17 @@ namespace MibeVik
             {
                 // Encrypt the data table, and save it to XML file
                 
-                DataTable dtBackup = dtOriginal.Copy();
+                // Every column of the copy holds text, so the encrypted text fits columns of any
+                // type; each value is copied in as its ToString() text.
+                DataTable dtBackup = dtOriginal.Clone();
+                foreach (DataColumn column in dtBackup.Columns)
+                {
+                    column.DataType = typeof(string);
+                }
+                foreach (DataRow dataRow in dtOriginal.Rows)
+                {
+                    dtBackup.ImportRow(dataRow);
+                }
                 dtBackup.TableName = TableName;
 
                 for (int row = 0; row < dtBackup.Rows.Count; row++)

@@ -51,20 +51,21 @@ public class FunctionsTests
         var table = new DataTable();
         table.Columns.Add("Server");
         table.Columns.Add("Password");
-        table.Rows.Add("db.one", "pass.word");
-        table.Rows.Add("db.two", "");
-        table.Rows.Add("db.three", DBNull.Value);
+        table.Columns.Add("Port", typeof(int));
+        table.Rows.Add("db.one", "pass.word", 1433);
+        table.Rows.Add("db.two", "", DBNull.Value);
+        table.Rows.Add("db.three", DBNull.Value, 1434);
         string file = Path.GetTempFileName();
 
         Assert.True(functions.DataTableSaveXmlEncrypted(file, table));
         string xml = File.ReadAllText(file);
-        foreach (string value in new[] { "db.one", "db.two", "db.three", "pass.word" })
+        foreach (string value in new[] { "db.one", "db.two", "db.three", "pass.word", "1433" })
             Assert.DoesNotContain(value, xml);
 
         DataTable loaded = functions.DataTableLoadXmlEncrypted(file);
         Assert.Equal(3, loaded.Rows.Count);
         for (int row = 0; row < 3; row++)
-            for (int col = 0; col < 2; col++)
+            for (int col = 0; col < 3; col++)
                 Assert.Equal(table.Rows[row][col].ToString(), loaded.Rows[row][col].ToString());
 
         Assert.False(functions.DataTableSaveXmlEncrypted(file, null));
